@@ -1,0 +1,13 @@
+// Stand-in for Unity's WaitForSeconds: a wait of game time.
+namespace UnityEngine
+{
+    public class WaitForSeconds
+    {
+        internal float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+}
