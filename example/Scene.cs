@@ -86,8 +86,8 @@ public static class Scene
             var button = new GameObject("DefenderButton");
             button.AddComponent<Image>();
             unit.GetComponent<Defender>().Button = button.AddComponent<DefenderButton>();
-            unit.GetComponent<Defender>().Button.DefenderSprite = new Sprite();
-            unit.GetComponent<Defender>().Button.MovementSprite = new Sprite();
+            button.GetComponent<DefenderButton>().DefenderSprite = new Sprite();
+            button.GetComponent<DefenderButton>().MovementSprite = new Sprite();
         }
         return unit;
     }
