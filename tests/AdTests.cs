@@ -8,6 +8,7 @@ public class AdTests
     public AdTests()
     {
         PlayerPrefs.DeleteAll();
+        InterstitialAd.Close();
         GameController.DisableAds = false;
         Play.Load(Scene.Level(Win.Survive), Scene.Level(Win.Survive));
     }
