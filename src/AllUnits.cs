@@ -164,13 +164,13 @@ public class AllUnits : MonoBehaviour {
             {
                 GameController.SpawnController.EnemiesRemain = attackers.Count;
             }
-            // Compares against enum value 0 as an int. Losing all key points under that condition
-            // loses the level. This is checked before the win tests in the same pass.
-            if ((int)GameController.CommonLibrary.LoseCondition == 0 && defendersKeyPoints.Count == 0)
+            // Losing all key points under DefendBeacons loses the level. This is checked before
+            // the win tests in the same pass.
+            if (GameController.CommonLibrary.LoseCondition == Enums.LoseConditions.DefendBeacons && defendersKeyPoints.Count == 0)
             {
                 GameController.CommonLibrary.LoseLevel();
             }
-            if ((int)GameController.CommonLibrary.WinCondition == 0 && attackersKeyPoints.Count == 0)
+            if (GameController.CommonLibrary.WinCondition == Enums.WinConditions.DestroyRadars && attackersKeyPoints.Count == 0)
             {
                 GameController.CommonLibrary.WinLevel();
             }
