@@ -281,9 +281,8 @@ public class Unit : MonoBehaviour
         ColliderCenter = new Vector3(0, colliderHeight / 2, 0);
         weapons = new List<Weapon>();
         isDefender = GetComponent<Defender>() != null;
-        // Defenders get 25% extra health on the difficulty whose value is 0. For example, 200 max
-        // health becomes 250.
-        Health = (isDefender && (int)GameController.Difficulty == 0) ? MaxHealth * 1.25f : MaxHealth;
+        // Defenders get 25% extra health on Easy. For example, 200 max health becomes 250.
+        Health = (isDefender && GameController.Difficulty == GameController.Difficulties.Easy) ? MaxHealth * 1.25f : MaxHealth;
         foreach (GameObject weaponPrefab in WeaponPrefabs)
         {
             weapons.Add(GameController.CommonLibrary.InstantiateChild(gameObject, weaponPrefab).GetComponent<Weapon>());
