@@ -63,10 +63,9 @@ public static class AdMob
     }
     private static bool canBeShown()
     {
-        // Ticks are 100 ns, so dividing by 600000000 gives whole minutes. With a frequency of 15,
-        // an ad shown 14 min 59 s ago blocks the next one. Calls IsLoaded on interstitial, so
-        // RequestInterstitial must have created it.
-        return (!GameController.DisableAds) && (!PlayerPrefs.HasKey("LastAdShowing") || ((DateTime.Now.Ticks - long.Parse(PlayerPrefs.GetString("LastAdShowing"))) / 600000000 >= adFrequency)) && interstitial.IsLoaded();
+        // Counts whole minutes. With a frequency of 15, an ad shown 14 min 59 s ago blocks the
+        // next one. Calls IsLoaded on interstitial, so RequestInterstitial must have created it.
+        return (!GameController.DisableAds) && (!PlayerPrefs.HasKey("LastAdShowing") || ((DateTime.Now.Ticks - long.Parse(PlayerPrefs.GetString("LastAdShowing"))) / TimeSpan.TicksPerMinute >= adFrequency)) && interstitial.IsLoaded();
     }
     private static void QuitGame(object sender, EventArgs e)
     {
